@@ -52,9 +52,6 @@ public class EnemyCollision : MonoBehaviour
         // Fading pauses while timeScale isn't 1, so the game can freeze a dissolve mid-way.
         if(dead && Time.timeScale == 1)
         {
-            // Runs every frame while dissolving, so points are added once per frame until the
-            // object is destroyed.
-            scoreController.addScore(points);
             Destroy(GetComponent<Collider2D>());
 
             fade -= Time.deltaTime * dissolveSpeed;
@@ -92,6 +89,7 @@ public class EnemyCollision : MonoBehaviour
             if(health == 0)
             {
                 dead = true;
+                scoreController.addScore(points);
                 Instantiate(deathEffect, transform.position, Quaternion.identity);
                 deathSound.Play();
             }

@@ -76,7 +76,7 @@ public class StageController : MonoBehaviour
 
         //detecting end of game and
         //by extension next stages
-        if (waveNumber > waves && GameObject.FindGameObjectsWithTag("EnemyProjectile").Length == 0)
+        if (waveNumber > waves && GameObject.FindGameObjectsWithTag("Enemy").Length == 0)
         {
             // After the last stage, that stage repeats as endless mode.
             if (stageIndex < stages.Length - 1)
