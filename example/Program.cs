@@ -17,7 +17,7 @@ public static class Host
 
     public static bool Quitting { get; private set; }
 
-    /// <summary>Loads a scene by name or build index.</summary>
+    /// <summary>Loads a scene by name or build index, then starts it with a frame of no length.</summary>
     public static void Start(string scene)
     {
         Engine.Scenes.Clear();
@@ -27,6 +27,7 @@ public static class Host
         Quitting = false;
         if (int.TryParse(scene, out int index)) SceneManager.LoadScene(index);
         else SceneManager.LoadScene(scene);
+        Engine.RunFrame(0f);
         Engine.RunFrame(0f);
     }
 

@@ -97,4 +97,226 @@ public class JobTests : Play
         Assert.Equal(0f, xAtShip, 0);
         Assert.Equal(3, Find<Health>().lives);
     }
+
+    [Fact]
+    public void OnceTheWavesAreSentEnemiesLeaveTheirSlotsAndWeaveDownWrappingToTheTop()
+    {
+        Game(invincible: true);
+        StageController stages = Find<StageController>();
+        var settled = new HashSet<EnemyStateController>();
+        var lastY = new Dictionary<EnemyStateController, float>();
+        bool left = false, leftEarly = false, wrapped = false;
+        RunUntil(() =>
+        {
+            foreach (EnemyStateController e in Object.FindObjectsOfType<EnemyStateController>())
+            {
+                if (e.transform.parent != null) settled.Add(e);
+                else if (settled.Remove(e))
+                {
+                    left = true;
+                    leftEarly |= !stages.DoneWithWaves();
+                }
+                wrapped |= lastY.TryGetValue(e, out float y) && y < -5.9f && e.transform.position.y > 5.9f;
+                lastY[e] = e.transform.position.y;
+            }
+            return wrapped;
+        });
+        Assert.True(left);
+        Assert.False(leftEarly);
+        Assert.True(wrapped);
+    }
+
+    [Fact]
+    public void ABossBeamCapturesTheShipAndKillingItFreesASecondShip()
+    {
+        Game(invincible: true);
+        GameObject beam = null, ship = Players[0];
+        Assert.True(RunUntil(() => (beam = GameObject.Find("Beam(Clone)")) != null));
+        for (int i = 0; i < 150 && !EnemyStateController.isPlayerCaptured; i++)
+            Do("run 1 " + (ship.transform.position.x < beam.transform.position.x ? "RightArrow" : "LeftArrow"));
+        Assert.True(EnemyStateController.isPlayerCaptured);
+        GameObject boss = Object.FindObjectsOfType<EnemyCollision>().Single(e => e.carryingShip).gameObject;
+        Assert.Contains("CapturedShip", Do("run 1"));
+        Assert.Equal(2, Find<Health>().lives);
+        Assert.True(ship == null);
+        Assert.Single(Players);
+
+        Shoot(boss, "PlayerProjectile");
+        Shoot(boss, "PlayerProjectile");
+        RunUntil(() => boss == null, 120);
+        Do("run 1");
+        Assert.Equal(2, Players.Length);
+        Assert.Equal(0.72f, Mathf.Abs(Players[0].transform.position.x - Players[1].transform.position.x), 2);
+        Assert.False(EnemyStateController.isPlayerCaptured);
+    }
+
+    [Fact]
+    public void ArrowKeysMoveAndTiltTheShipWithinItsBoundsAndTwoShipsKeepApart()
+    {
+        Game();
+        Do("run 60 RightArrow");
+        GameObject ship = Players[0];
+        Assert.Equal(3.6f, ship.transform.position.x, 2);
+        Assert.Equal(340f, ship.transform.eulerAngles.z, 0);
+        Do("run 100 LeftArrow");
+        Assert.Equal(-3.6f, ship.transform.position.x, 2);
+
+        Object.Instantiate(Prefab("Player"), ship.transform.position + new Vector3(0.72f, 0f, 0f), Quaternion.identity);
+        Do("run 100 RightArrow");
+        Assert.Equal(new[] { 2.88f, 3.6f }, Players.Select(p => (float)Math.Round(p.transform.position.x, 2)).OrderBy(x => x));
+    }
+
+    [Fact]
+    public void TheGunFiresAtItsIntervalAndStopsWhenOverheated()
+    {
+        Game();
+        Do("run 70");
+        OverheatBarController bar = Find<OverheatBarController>();
+        GameObject[] Shots() => GameObject.FindGameObjectsWithTag("PlayerProjectile");
+        Do("run 60 Z");
+        Assert.Equal(4, Shots().Length);
+        Assert.Equal(4 * 8f - 15f, bar.getHeat(), 0);
+
+        Assert.True(RunUntil(() => bar.overheating, 600, "Z"));
+        Assert.Contains("OverTitle: OVERHEATED", Host.Screen());
+        Assert.Equal(1f, bar.fill.color.r);
+        Assert.InRange(bar.fill.color.g, 0f, 0.05f);
+        var fired = new HashSet<GameObject>(Shots());
+        while (bar.overheating)
+        {
+            Do("run 1 Z");
+            Assert.Subset(fired, new HashSet<GameObject>(Shots()));
+        }
+        Assert.True(RunUntil(() => !fired.IsSupersetOf(Shots()), 30, "Z"));
+    }
+
+    [Fact]
+    public void AShotCostsOneHealthAndAKillDissolvesAndScoresOnce()
+    {
+        Game();
+        GameObject boss = null;
+        RunUntil(() => (boss = GameObject.Find("Boss(Clone)")) != null);
+        Do("run 10");
+        Shoot(boss, "PlayerProjectile");
+        Assert.Equal(1, boss.GetComponent<EnemyCollision>().health);
+        Assert.NotNull(GameObject.Find("HitEffect(Clone)"));
+        Shoot(boss, "PlayerProjectile");
+        Assert.True(boss.GetComponent<EnemyCollision>().dead);
+        Assert.NotNull(GameObject.Find("DeathEffect(Clone)"));
+        Assert.True(RunUntil(() => boss == null, 60));
+        Assert.Contains("Score: Score: 150 ", Do("run 30"));
+    }
+
+    [Fact]
+    public void EnemyShotsFlyAlongTheirHeadingAndABurstShotCopiesItselfTwice()
+    {
+        Game();
+        GameObject shot = Object.Instantiate(Prefab("BossProjectile"), new Vector3(2f, 2f, 0f), Quaternion.Euler(0f, 0f, 180f));
+        Do("run 30");
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("EnemyProjectile").Length);
+        Assert.Equal((2f, -0.5f), ((float)Math.Round(shot.transform.position.x, 2), (float)Math.Round(shot.transform.position.y, 1)));
+        Do("run 120");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("EnemyProjectile"));
+    }
+
+    [Fact]
+    public void HitsCostLivesUntilTheLoseSceneAndInvincibilityWardsThemOff()
+    {
+        Game();
+        Do("run 70");
+        GameObject ship = Players[0];
+        Shoot(ship, "EnemyProjectile");
+        Assert.Equal(2, Find<Health>().lives);
+        string screen = Do("run 40");
+        Assert.True(ship == null);
+        Assert.Single(Players);
+        Assert.Contains("Heart2: image", screen);
+        Assert.DoesNotContain("Heart3", screen);
+
+        Shoot(Players[0], "EnemyProjectile");
+        Do("run 70");
+        Do("run 1 I");
+        Shoot(Players[0], "EnemyProjectile");
+        Assert.Equal(2, Find<Health>().lives);
+        Do("run 1 I");
+
+        for (int lives = 1; lives >= -1; lives--)
+        {
+            Shoot(Players[0], "EnemyProjectile");
+            Assert.Equal(lives, Find<Health>().lives);
+            screen = Do("run 100");
+        }
+        Assert.StartsWith("scene Lose", screen);
+    }
+
+    [Fact]
+    public void TheScoreIsShownSavedAndCarriedIntoTheNextGame()
+    {
+        Game();
+        GameObject bee = null;
+        RunUntil(() => (bee = GameObject.Find("Bee(Clone)")) != null);
+        Do("run 10");
+        Shoot(bee, "PlayerProjectile");
+        Assert.Contains("Score: Score: 50    High Score: 50", Do("run 1"));
+        Assert.Contains("LoseScore: Score: 50    High Score: 50", Start("Lose"));
+        Assert.Contains("Score: Score: 0    High Score: 50", Do("call LoseMenu Retry") + Do("run 1"));
+    }
+
+    [Fact]
+    public void EscapePausesAndResumesAndThePauseMenuLeaves()
+    {
+        Game();
+        Do("run 30");
+        Assert.Contains("PausePanel: Paused", Do("run 1 Escape"));
+        Vector3 before = Players[0].transform.position;
+        Do("run 30 RightArrow");
+        Assert.Equal(before.x, Players[0].transform.position.x);
+        Assert.DoesNotContain("Paused", Do("run 1 Escape"));
+        Assert.Equal(1f, Time.timeScale);
+
+        Do("run 1 Escape");
+        Assert.DoesNotContain("Paused", Do("call PauseMenu Retry"));
+        Assert.Equal(1f, Time.timeScale);
+        Do("run 1 Escape");
+        Assert.StartsWith("scene Menu", Do("call PauseMenu MoveMenu"));
+        Assert.Equal(1f, Time.timeScale);
+        Game();
+        Do("call PauseMenu QuitGame");
+        Assert.True(Host.Quitting);
+    }
+
+    [Fact]
+    public void TheLoseMenuRetriesGoesToTheMenuAndQuits()
+    {
+        Start("Lose");
+        Assert.StartsWith("scene Game", Do("call LoseMenu Retry"));
+        Start("Lose");
+        Assert.StartsWith("scene Menu", Do("call LoseMenu Menu"));
+        Start("Lose");
+        Do("call LoseMenu QuitGame");
+        Assert.True(Host.Quitting);
+    }
+
+    [Fact]
+    public void TheDropdownSampleShowsTheSelectionOrAnError()
+    {
+        Start("Dropdown");
+        Assert.Contains("Text: Error: Please make a selection", Do("call DropdownSample OnButtonClick"));
+        Assert.DoesNotContain("Placeholder", Do("select DropdownWithPlaceholder 2"));
+        Assert.Contains("Text: Selected values:\n0 - 2", Do("call DropdownSample OnButtonClick"));
+    }
+
+    [Fact]
+    public void OnlyDigitsGetIntoADigitField()
+    {
+        Start("Dropdown");
+        Assert.StartsWith("typed 123 caret 3", Do("type Digit 12a3"));
+    }
+
+    [Fact]
+    public void TypedDigitsBecomeAPhoneNumber()
+    {
+        Start("Dropdown");
+        Assert.StartsWith("typed (123) 456-7890 caret 14", Do("type PhoneNumber 1234567890"));
+    }
 }
