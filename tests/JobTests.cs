@@ -169,8 +169,7 @@ public class JobTests : Play
     [Fact]
     public void TheGunFiresAtItsIntervalAndStopsWhenOverheated()
     {
-        Game();
-        Do("run 70");
+        Game(invincible: true);
         OverheatBarController bar = Find<OverheatBarController>();
         GameObject[] Shots() => GameObject.FindGameObjectsWithTag("PlayerProjectile");
         Do("run 60 Z");
