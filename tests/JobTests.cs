@@ -164,6 +164,8 @@ public class JobTests : Play
         Object.Instantiate(Prefab("Player"), ship.transform.position + new Vector3(0.72f, 0f, 0f), Quaternion.identity);
         Do("run 100 RightArrow");
         Assert.Equal(new[] { 2.88f, 3.6f }, Players.Select(p => (float)Math.Round(p.transform.position.x, 2)).OrderBy(x => x));
+        Do("run 100 LeftArrow");
+        Assert.Equal(new[] { -3.6f, -2.88f }, Players.Select(p => (float)Math.Round(p.transform.position.x, 2)).OrderBy(x => x));
     }
 
     [Fact]
