@@ -162,6 +162,8 @@ public class JobTests : Play
         Assert.Equal(-3.6f, ship.transform.position.x, 2);
 
         Object.Instantiate(Prefab("Player"), ship.transform.position + new Vector3(0.72f, 0f, 0f), Quaternion.identity);
+        Do("run 70");
+        Do("run 1 I");
         Do("run 100 RightArrow");
         Assert.Equal(new[] { 2.88f, 3.6f }, Players.Select(p => (float)Math.Round(p.transform.position.x, 2)).OrderBy(x => x));
         Do("run 100 LeftArrow");
