@@ -113,7 +113,6 @@ namespace UnityEngine
     public class SpriteRenderer : Component
     {
         public Material material = new Material();
-        public Sprite sprite;
     }
 
     public class Animator : Behaviour
