@@ -28,8 +28,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
         {
-            var map = new Dictionary<Object, Object>();
-            GameObject clone = Engine.Clone(original as GameObject, map);
+            GameObject clone = Engine.Clone(original as GameObject);
             clone.name = original.name + "(Clone)";
             clone.transform.parent = parent;
             clone.transform.position = position;

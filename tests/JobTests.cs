@@ -82,8 +82,7 @@ public class JobTests : Play
     public void AnEntryDiveHeadsWhereTheShipWasAndIsRemovedPastTheBottom()
     {
         Game();
-        Stage stage = Field<Stage[]>(Find<StageController>(), "stages")[0];
-        typeof(Stage).GetField("chanceForEnemiesToDiveOnEntry", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, 1f);
+        SetFirstStage("chanceForEnemiesToDiveOnEntry", 1f);
         EnemyStateController diver = null;
         RunUntil(() => (diver = Find<EnemyStateController>()) != null && diver.transform.position.y < 0f);
         Do("run 40 LeftArrow");

@@ -58,11 +58,13 @@ public abstract class Play
         Do("run 1");
     }
 
-    protected static T Field<T>(object target, string name)
+    /// <summary>Sets a serialized field of the Game scene's first stage, before the stage starts.</summary>
+    protected static void SetFirstStage(string name, object value)
     {
-        FieldInfo field = null;
-        for (Type t = target.GetType(); field == null; t = t.BaseType)
-            field = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-        return (T)field.GetValue(target);
+        StageController stages = Find<StageController>();
+        Stage stage = ((Stage[])FieldOf(stages, "stages").GetValue(stages))[0];
+        FieldOf(stage, name).SetValue(stage, value);
     }
+
+    static FieldInfo FieldOf(object target, string name) => target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
 }

@@ -32,8 +32,7 @@ public class RuleTests : Play
     {
         Start("Menu");
         Do("call MainMenu PlayGame");
-        Stage stage = Field<Stage[]>(Find<StageController>(), "stages")[0];
-        typeof(Stage).GetField("enemiesPerWave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(stage, 7);
+        SetFirstStage("enemiesPerWave", 7);
         TextWriter console = Console.Out;
         var written = new StringWriter();
         Console.SetOut(written);
