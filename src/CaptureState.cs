@@ -39,6 +39,8 @@ public class CaptureState : State
         this.stayOnBottom = stayOnBottom;
 
         transform = stateController.transform;
+        // The first heading is 100 to 160 degrees, positive because rotMult starts at 1.
+        rot = Quaternion.Euler(0, 0, Random.Range(minRot, maxRot));
     }
 
     public override void DoState()
@@ -134,6 +136,10 @@ public class CaptureState : State
 
     public override State Next()
     {
+        // Ready for the next dive.
+        done = false;
+        beamed = false;
+        beamDuration = 2.5f;
         return transform.GetComponent<EnemyStateController>().MoveToSpotState;
     }
 

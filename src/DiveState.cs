@@ -40,6 +40,10 @@ public class DiveState : State {
 	}
 
 	public override void DoState() {
+		// The dive starts from the enemy's slot, which it keeps for every later dive.
+		if (startingSpot == Vector3.zero)
+			startingSpot = transform.position;
+
 		// rotate in the direction we're going
 		if (!metRot) {
 			transform.rotation = Quaternion.RotateTowards(transform.rotation, rot, turnSpeed * 0.5f * Time.deltaTime);

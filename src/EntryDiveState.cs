@@ -36,8 +36,8 @@ public class EntryDiveState : State {
     public override void DoState() {
         if (!foundPlayer)
         {
-            // The target is sampled once, not tracked.
-            target = player.position;
+            // The target is sampled once, not tracked; a ship destroyed since Init leaves (0, -5).
+            target = player != null ? player.position : new Vector3(0, -5, 0);
             foundPlayer = true;
         }
 

@@ -61,7 +61,7 @@ public class PlayerCollision : MonoBehaviour
                 // alive, losing one costs no life and brings no replacement.
                 if (healthUI.lives >= 0 && (GameObject.FindGameObjectsWithTag("Player").Length <= 1))
                 {
-                    Instantiate(player, new Vector3(0, -3.66f, 0f), new Quaternion(0f,0f,0f,0f));
+                    Instantiate(player, new Vector3(0, -3.66f, 0f), Quaternion.identity);
                 }
                 else if(healthUI.lives < 0)
                 {
@@ -123,7 +123,7 @@ public class PlayerCollision : MonoBehaviour
         healthUI.lives -= 1;
         if (healthUI.lives >= 0)
         {
-            Instantiate(player, new Vector3(0, -3.66f, 0f), new Quaternion(0f, 0f, 0f, 0f));
+            Instantiate(player, new Vector3(0, -3.66f, 0f), Quaternion.identity);
         }
         else
         {

@@ -22,6 +22,7 @@ public class StageController : MonoBehaviour
 
     float waveTimer;
     int waves;
+    int wavesSending;
 
     public Animator switchStageAnim;
     public TextMeshProUGUI stageText;
@@ -76,7 +77,7 @@ public class StageController : MonoBehaviour
 
         //detecting end of game and
         //by extension next stages
-        if (waveNumber > waves && GameObject.FindGameObjectsWithTag("Enemy").Length == 0)
+        if (waveNumber > waves && wavesSending == 0 && GameObject.FindGameObjectsWithTag("Enemy").Length == 0)
         {
             // After the last stage, that stage repeats as endless mode.
             if (stageIndex < stages.Length - 1)
@@ -95,8 +96,8 @@ public class StageController : MonoBehaviour
     
     IEnumerator SendWave(GameObject[] waveEnemies, Transform entryPoint)
     {
-        // SendWave reads the current stage as it runs, so a stage switch mid-wave makes later
-        // spawns use the new settings.
+        // A stage ends only once its waves have spawned all their enemies.
+        wavesSending++;
         for (int i = 0; i < stage.EnemiesPerWave; i++)
         {
             GameObject enemy = waveEnemies[i % waveEnemies.Length];
@@ -111,6 +112,7 @@ public class StageController : MonoBehaviour
             spawnedEnemy.MinAttackDelay = stage.minAttackDelay;
             spawnedEnemy.stageController = this;
         }
+        wavesSending--;
     }
 
     public bool DoneWithWaves()

@@ -34,7 +34,12 @@ public class JobTests : Play
     public void StagesSendFortyEnemiesThenTheNextStageThenEndless()
     {
         Game(invincible: true);
+        StageController stages = Find<StageController>();
         var sent = new HashSet<EnemyStateController>();
+        void KillAll()
+        {
+            foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) Object.Destroy(enemy);
+        }
         foreach (string next in new[] { "Stage 2", "Endless" })
         {
             int total = sent.Count + 40;
@@ -43,12 +48,16 @@ public class JobTests : Play
                 sent.UnionWith(Object.FindObjectsOfType<EnemyStateController>());
                 return sent.Count >= total;
             }
+            // The last wave is sent but none of it has spawned yet: the stage waits for it.
+            RunUntil(() => Sent() | stages.DoneWithWaves());
+            KillAll();
+            Assert.DoesNotContain(next, Do("run 2"));
             RunUntil(Sent);
             Do("run 120");
             Sent();
             Assert.Equal(total, sent.Count);
             Assert.DoesNotContain(next, Do("run 1"));
-            foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy")) Object.Destroy(enemy);
+            KillAll();
             Assert.Contains("StageText: " + next, Do("run 2"));
         }
         Assert.Contains("StageText", Find<StageController>().switchStageAnim.Triggers);
@@ -103,26 +112,33 @@ public class JobTests : Play
         Game(invincible: true);
         StageController stages = Find<StageController>();
         var settled = new HashSet<EnemyStateController>();
-        var lastY = new Dictionary<EnemyStateController, float>();
-        bool left = false, leftEarly = false, wrapped = false;
-        RunUntil(() =>
+        bool leftEarly = false, wrapped = false;
+        EnemyStateController diver = null;
+        float lastY = 0f;
+        Assert.True(RunUntil(() =>
         {
             foreach (EnemyStateController e in Object.FindObjectsOfType<EnemyStateController>())
             {
                 if (e.transform.parent != null) settled.Add(e);
                 else if (settled.Remove(e))
                 {
-                    left = true;
                     leftEarly |= !stages.DoneWithWaves();
+                    if (diver == null && e.gameObject.name == "Butterfly(Clone)") diver = e;
                 }
-                wrapped |= lastY.TryGetValue(e, out float y) && y < -5.9f && e.transform.position.y > 5.9f;
-                lastY[e] = e.transform.position.y;
+                // Then only the diver roams, with no ship and no bee near the origin: only the
+                // enemies by its slot can call it back.
+                if (diver != null && e != diver && (e.transform.parent == null || e.gameObject.name == "Bee(Clone)")) Object.Destroy(e.gameObject);
             }
+            if (diver == null) return false;
+            foreach (GameObject ship in Players) Object.Destroy(ship);
+            wrapped |= lastY < -5.9f && diver.transform.position.y > 5.9f;
+            lastY = diver.transform.position.y;
             return wrapped;
-        });
-        Assert.True(left);
+        }));
         Assert.False(leftEarly);
-        Assert.True(wrapped);
+        // On that wrap it goes back to its slot instead of diving again.
+        RunUntil(() => diver.transform.parent != null || diver.transform.position.y < -5.9f);
+        Assert.True(diver.transform.parent != null);
     }
 
     [Fact]
@@ -130,7 +146,19 @@ public class JobTests : Play
     {
         Game(invincible: true);
         GameObject beam = null, ship = Players[0];
-        Assert.True(RunUntil(() => (beam = GameObject.Find("Beam(Clone)")) != null));
+        var settled = new HashSet<Transform>();
+        float firstTurn = 0f;
+        Assert.True(RunUntil(() =>
+        {
+            foreach (EnemyCollision boss in Object.FindObjectsOfType<EnemyCollision>().Where(e => e.gameObject.name == "Boss(Clone)"))
+            {
+                if (boss.transform.parent != null) settled.Add(boss.transform);
+                else if (settled.Contains(boss.transform) && firstTurn == 0f) firstTurn = Mathf.DeltaAngle(0f, boss.transform.eulerAngles.z);
+            }
+            return (beam = GameObject.Find("Beam(Clone)")) != null;
+        }));
+        // A boss's capture dive first swings to a positive heading.
+        Assert.True(firstTurn > 0f);
         for (int i = 0; i < 150 && !EnemyStateController.isPlayerCaptured; i++)
             Do("run 1 " + (ship.transform.position.x < beam.transform.position.x ? "RightArrow" : "LeftArrow"));
         Assert.True(EnemyStateController.isPlayerCaptured);
@@ -139,6 +167,11 @@ public class JobTests : Play
         Assert.Equal(2, Find<Health>().lives);
         Assert.True(ship == null);
         Assert.Single(Players);
+        // The carrier goes back to its slot and dives again.
+        Do("run 70");
+        Do("run 1 I");
+        Assert.True(RunUntil(() => boss.transform.parent != null, 600));
+        Assert.True(RunUntil(() => boss.transform.position.y < -1.9f, 1800));
 
         Shoot(boss, "PlayerProjectile");
         Shoot(boss, "PlayerProjectile");
