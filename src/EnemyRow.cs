@@ -80,7 +80,7 @@ public class EnemyRow : MonoBehaviour
     /// Claims the lowest free slot; it throws once every slot is taken, so a row must have at least
     /// as many spots as enemies sent to it.
     /// </summary>
-    public Transform OccpuyFirstVacantSpot()
+    public Transform OccupyFirstVacantSpot()
     {
         for (int i = 0; i < spotCount; i++)
         {

@@ -29,7 +29,7 @@ public class MoveToSpotState : State {
 
 	private void FindSpotIfNotFound() {
 		if (spot == null)
-			spot = stateController.Row.OccpuyFirstVacantSpot();
+			spot = stateController.Row.OccupyFirstVacantSpot();
 	}
 
 	private void RotateTowardsTarget() {

@@ -19,10 +19,10 @@ public class RuleTests : Play
         Assert.Equal((-1.125f, 1.6f), Position(bees.Find("4")));
 
         EnemyRow bosses = GameObject.Find("Bosses").GetComponent<EnemyRow>();
-        for (int i = 0; i < 4; i++) bosses.OccpuyFirstVacantSpot();
-        Assert.Equal("No vacant spots left.", Assert.Throws<Exception>(() => bosses.OccpuyFirstVacantSpot()).Message);
+        for (int i = 0; i < 4; i++) bosses.OccupyFirstVacantSpot();
+        Assert.Equal("No vacant spots left.", Assert.Throws<Exception>(() => bosses.OccupyFirstVacantSpot()).Message);
         bosses.ClearRow();
-        Assert.Equal("0", bosses.OccpuyFirstVacantSpot().gameObject.name);
+        Assert.Equal("0", bosses.OccupyFirstVacantSpot().gameObject.name);
     }
 
     static (float, float) Position(Transform t) => ((float)Math.Round(t.position.x, 3), (float)Math.Round(t.position.y, 3));
