@@ -66,8 +66,8 @@ public class DiveState : State {
 		transform.position = new Vector2(Mathf.Clamp(transform.position.x, -4, 4), transform.position.y);
 
 		if (willShoot && !hasShot) {
-			LayerMask enemyMask = LayerMask.GetMask("Player");
-			RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up, attackRange, enemyMask);
+			LayerMask playerMask = LayerMask.GetMask("Player");
+			RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up, attackRange, playerMask);
 
 			if (hit) {
 				GameObject.Instantiate(projectile, transform.position, transform.rotation);

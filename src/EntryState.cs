@@ -76,8 +76,8 @@ public class EntryState : State {
 		transform.Translate(transform.up * moveSpeed * Time.deltaTime, Space.World);
 
 		if (willShoot && !hasShot) {
-			LayerMask enemyMask = LayerMask.GetMask("Player");
-			RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up, attackRange, enemyMask);
+			LayerMask playerMask = LayerMask.GetMask("Player");
+			RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up, attackRange, playerMask);
 
 			if (hit) {
 				GameObject.Instantiate(projectile, transform.position, transform.rotation);
