@@ -32,7 +32,7 @@ public class DuplicateEnemyProjectile : MonoBehaviour
 
             // Instantiate clones this object, including the flag, so child must be set on the copy
             // right after it is made.
-            GameObject proj = (GameObject)Instantiate(gameObject, startPos, transform.rotation);
+            GameObject proj = Instantiate(gameObject, startPos, transform.rotation);
             proj.GetComponent<DuplicateEnemyProjectile>().child = true;
         }
     }
